@@ -235,8 +235,8 @@ public class LevelRequiers
             GameObject.Find("Panel").SetActive(false);
             winWindow.transform.GetChild(6).GetComponent<Text>().text = "" + GameObject.Find("ShapesManager").GetComponent<ShapesManager>().score;
             // Unlocks the next level only when the highest unlocked level was played, so replays
-            // never move progress. GetInt gives 0 when nothing is saved.
-            if (LevelSetter.level == PlayerPrefs.GetInt("level"))
+            // never move progress. Level 1 is the highest when nothing is saved.
+            if (LevelSetter.level == PlayerPrefs.GetInt("level", 1))
             {
                 PlayerPrefs.SetInt("level", LevelSetter.level + 1);
                 PlayerPrefs.Save();

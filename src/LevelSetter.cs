@@ -187,7 +187,7 @@ public class LevelSetter : MonoBehaviour {
         shapeManager.GetComponent<ShapesManager>().turtle = 28;
         shapeManager.GetComponent<ShapesManager>().minion = 22;
         shapeManager.GetComponent<ShapesManager>().fish = 15;
-        showHead("turtle_24");
+        showHead("turtle_28");
         showHead("minion_22");        
         showHead("fish_15");        
         level = 8;
@@ -246,7 +246,7 @@ public class LevelSetter : MonoBehaviour {
     {
         shapeManager.GetComponent<ShapesManager>().turtle = 72;
         shapeManager.GetComponent<ShapesManager>().pony = 86;
-        showHead("monster_72");
+        showHead("turtle_72");
         showHead("pony_86");     
         level = 14;
     }
@@ -291,7 +291,7 @@ public class LevelSetter : MonoBehaviour {
         shapeManager.GetComponent<ShapesManager>().pony = 40;
         shapeManager.GetComponent<ShapesManager>().requiedMoves = 50;
         showHead("fish_61");
-        showHead("minion_62");
+        showHead("minion_32");
         showHead("pony_40");
         level = 19;
     }
@@ -307,8 +307,8 @@ public class LevelSetter : MonoBehaviour {
     {
         shapeManager.GetComponent<ShapesManager>().turtle = 12;
         shapeManager.GetComponent<ShapesManager>().minion = 18;
-        showHead("turtle_18");
-        showHead("minion_12");
+        showHead("turtle_12");
+        showHead("minion_18");
         // Timed level: Play starts the countdown from timeLeft, here 60 s.
         timer = true;
         timeLeft = 60f;
@@ -320,8 +320,8 @@ public class LevelSetter : MonoBehaviour {
         shapeManager.GetComponent<ShapesManager>().turtle = 12;
         shapeManager.GetComponent<ShapesManager>().minion = 18;
         shapeManager.GetComponent<ShapesManager>().fish = 26;
-        showHead("turtle_18");
-        showHead("minion_12");
+        showHead("turtle_12");
+        showHead("minion_18");
         showHead("fish_26");
         timer = true;
         timeLeft = 80f;

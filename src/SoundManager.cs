@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SoundManager : MonoBehaviour {
+
+    public AudioSource gamePlay;
+
+    public void PlayGamePlay()
+    {
+        gamePlay.Play();
+    }
+}
