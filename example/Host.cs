@@ -137,8 +137,12 @@ public static class Host
             Click(Make("Level" + n, setterObject), (Action)Delegate.CreateDelegate(typeof(Action), setter, "startLevel" + n));
         setter.window = Make("window");
         GameObject targets = Make("PanelTargetHeads", setter.window);
-        setter.heads = kinds.Select(kind => Label(kind, Make("preview_" + kind, targets)).transform.parent.gameObject).ToArray();
-        foreach (GameObject preview in setter.heads) preview.SetActive(false);
+        setter.heads = kinds.Select(kind => Make("preview_" + kind, targets)).ToArray();
+        for (int i = 0; i < 5; i++)
+        {
+            Label(kinds[i], setter.heads[i]);
+            setter.heads[i].SetActive(false);
+        }
         setter.scoreLabel = Make("scoreLabel", setter.window);
         setter.score = Label("score", setter.window).gameObject;
         setter.score.SetActive(false);
