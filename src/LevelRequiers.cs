@@ -212,8 +212,8 @@ public class LevelRequiers
 
     /// <summary>
     /// Loses when a move limit is set and the used moves reach it. Wins when every counter has
-    /// reached its target; for example, only 24 monsters needed means a win at the 24th. The win
-    /// check runs after the lose check.
+    /// reached its target; for example, only 24 monsters needed means a win at the 24th. A loss
+    /// ends the check, so the win check runs only when the lose check did not.
     /// </summary>
     void checkLevelComplete()
     {
@@ -227,6 +227,7 @@ public class LevelRequiers
             winWindow.transform.GetChild(4).gameObject.SetActive(false);
             winWindow.transform.GetChild(3).GetComponent<Text>().text = "Game Over";
             GameObject.Find("Panel").SetActive(false);
+            return;
         }
         if (requiedCount1 <= countCompleteHeads1 && requiedCount2 <= countCompleteHeads2 && requiedCount3 <= countCompleteHeads3 && requiedCount4 <= countCompleteHeads4 && requiedCount5 <= countCompleteHeads5 && requiedCountScore <= countCompleteScore) //win
         {
